@@ -17,8 +17,8 @@ public class LanguageManager : MonoBehaviour
             PlayerPrefs.SetString("Lang", "English");
         if (PlayerPrefs.GetString("Lang") == "Hindi")
         {
-            btns[0].interactable = false;
-            btns[1].interactable = true;
+            btns[1].interactable = false;
+            btns[0].interactable = true;
             SetAll(0);
         }
         else
