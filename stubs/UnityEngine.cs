@@ -223,6 +223,7 @@ namespace UnityEngine
         public static void NewScene()
         {
             GameObject.all.Clear();
+            routines.Clear();
             ms = 0;
         }
 
