@@ -20,8 +20,7 @@ public class GameTests : IDisposable
 
     public GameTests()
     {
-        PlayerPrefs.path = Path.GetTempFileName();
-        File.Delete(PlayerPrefs.path);
+        PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Console.SetOut(screen);
         Program.Build();
         Program.Login(1);

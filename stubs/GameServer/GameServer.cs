@@ -37,9 +37,10 @@ public static class GameServer
             body = "<html itemscope itemtype=\"http://schema.org/WebPage\"></html>";
         else if (page.EndsWith("/changepwd.php"))
         {
-            body = player != null && player["password"].ToString() == query["pwd"] ? "true" : "false";
-            if (body == "true")
+            bool known = player != null && player["password"].ToString() == query["pwd"];
+            if (known)
                 player["password"] = query["newpwd"];
+            body = known ? "true" : "false";
         }
         else if (page.EndsWith("/showuserdata.php"))
             body = player?["spins"].ToJsonString() ?? "false";
