@@ -20,19 +20,19 @@ public class ChangePassowrd : MonoBehaviour
         if (PlayerPrefs.GetInt("ID") != 0)
         {
 			print ("0.2");
-            if (UpdatePasswords[0].text.ToString() == string.Empty)
+            if (UpdatePasswords[0].text == string.Empty)
             {
                 GenerateNotifcation.instance.GenerateNotification("Enter Old Passoword..!!", 1.0f, Color.red, 1);
             }
-            else if (UpdatePasswords[1].text.ToString() == string.Empty)
+            else if (UpdatePasswords[1].text == string.Empty)
             {
                 GenerateNotifcation.instance.GenerateNotification("Enter New Passoword..!!", 1.0f, Color.red, 1);
             }
-            else if (UpdatePasswords[2].text.ToString() == string.Empty)
+            else if (UpdatePasswords[2].text == string.Empty)
             {
                 GenerateNotifcation.instance.GenerateNotification("Enter Confirm Passoword..!!", 1.0f, Color.red, 1);
             }
-            else if (UpdatePasswords[1].text.ToString().Length < 6)
+            else if (UpdatePasswords[1].text.Length < 6)
             {
                 GenerateNotifcation.instance.GenerateNotification("New Password is to Weak..!!", 1.0f, Color.red, 1);
                 UpdatePasswords[0].text = string.Empty;
@@ -40,7 +40,7 @@ public class ChangePassowrd : MonoBehaviour
                 UpdatePasswords[2].text = string.Empty;
 
             }
-            else if (UpdatePasswords[1].text.ToString() != UpdatePasswords[2].text.ToString())
+            else if (UpdatePasswords[1].text != UpdatePasswords[2].text)
             {
                 GenerateNotifcation.instance.GenerateNotification("Password Not Match..!!", 1.0f, Color.red, 1);
                 UpdatePasswords[0].text = string.Empty;
@@ -90,7 +90,7 @@ public class ChangePassowrd : MonoBehaviour
         {
 
             GenerateNotifcation.instance.GenerateNotification("Password Successfully Updated", 2f, Color.green, 1);
-            PlayerPrefs.SetString("PlayerPassword", UpdatePasswords[1].text.ToString());
+            PlayerPrefs.SetString("PlayerPassword", UpdatePasswords[1].text);
             GameManger.Instace.Panels[11].SetActive(false);
         }
         GameManger.Instace.Panels[12].SetActive(false);

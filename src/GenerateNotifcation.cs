@@ -49,13 +49,13 @@ public class GenerateNotifcation : MonoBehaviour
             NotificationInfo nfi = (NotificationInfo)Not_Queue.Dequeue();
             if (nfi.type == 2)
                 continue;
-            notificationHolder.gameObject.transform.gameObject.SetActive(true);
+            notificationHolder.gameObject.SetActive(true);
             GameObject ob = Instantiate(notificationPrefab, notificationPrefab.transform.position, Quaternion.identity);
-            ob.gameObject.transform.SetParent(notificationHolder, false);
+            ob.transform.SetParent(notificationHolder, false);
             ob.GetComponentInChildren<Text>().text = nfi.n_message;
             ob.GetComponentInChildren<Text>().color = nfi.n_color;
             yield return new WaitForSeconds(nfi.n_time);
-            notificationHolder.gameObject.transform.gameObject.SetActive(false);
+            notificationHolder.gameObject.SetActive(false);
             Destroy(ob);
         }
         ntf_counter = false;

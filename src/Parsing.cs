@@ -103,10 +103,10 @@ public class Parsing : MonoBehaviour
             else
             {
                 PlayerPrefs.SetInt("SpinTotalMoney", int.Parse(str));
-                Txt_TotalCoins.text = "" + str;
+                Txt_TotalCoins.text = str;
                 FortuneWheelManager.Instace.ReloadGame();
             }
-            Txt_Email.text = PlayerPrefs.GetString("SpinPlayerEmail")+"";
+            Txt_Email.text = PlayerPrefs.GetString("SpinPlayerEmail");
        
            
         }
@@ -120,7 +120,7 @@ public class Parsing : MonoBehaviour
     public void ReloadGame()
     {
         Txt_TotalCoins.text = PlayerPrefs.GetInt("SpinTotalMoney").ToString();
-        Txt_Email.text = PlayerPrefs.GetString("SpinPlayerEmail") + "";
+        Txt_Email.text = PlayerPrefs.GetString("SpinPlayerEmail");
 
 
     }
@@ -188,23 +188,20 @@ public class Parsing : MonoBehaviour
 
         Txt_TotalSpint.text = "" + Counter;
 
-        for (int i = 0; i < Parent.transform.childCount; i++)
+        for (int i = 0; i < Parent.childCount; i++)
         {
-            Destroy(Parent.transform.GetChild(i).gameObject);
+            Destroy(Parent.GetChild(i).gameObject);
         }
 
-        s = new string[0];
         s = new string[Counter];
 
         string[] q = new string[Counter];
 
         for (int i = 0; i < Counter; i++)
         {
-            string str = dict[i][0].ToString().Replace('"', ' ').Trim();
-            s[i] = str;
+            s[i] = dict[i][0].ToString().Replace('"', ' ').Trim();
 
-            string str1 = dict[i][1].ToString().Replace('"', ' ').Trim();
-            q[i] = str1;
+            q[i] = dict[i][1].ToString().Replace('"', ' ').Trim();
            
         }
 
@@ -213,19 +210,19 @@ public class Parsing : MonoBehaviour
 
         for (int i = 0; i < Counter; i++)
         {
-            GameObject peaks = Instantiate(Textnifo, new Vector3(Textnifo.transform.position.x,-35, Textnifo.transform.position.z), Quaternion.identity) as GameObject;
+            GameObject peaks = Instantiate(Textnifo, new Vector3(Textnifo.transform.position.x,-35, Textnifo.transform.position.z), Quaternion.identity);
             peaks.transform.SetParent(Parent, false);
             if (i % 2 == 0)
             {
-                Color Col = peaks.transform.gameObject.GetComponent<Image>().color;
+                Color Col = peaks.GetComponent<Image>().color;
                 Col.a = 0;
-                peaks.transform.gameObject.GetComponent<Image>().color = Col;
+                peaks.GetComponent<Image>().color = Col;
 
             }
             peaks.transform.GetChild(0).GetComponent<Text>().text = s[i];
             peaks.transform.GetChild(1).GetComponent<Text>().text = q[i];
             peaks.transform.GetChild(2).GetComponent<Text>().color = new Color32(255, 237, 0, 255);
-            peaks.transform.GetChild(2).GetComponent<Text>().text = "" + (i + 1) + "";
+            peaks.transform.GetChild(2).GetComponent<Text>().text = "" + (i + 1);
         }
         GameManger.Instace.Panels[14].SetActive(false);
     }
