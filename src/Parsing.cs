@@ -80,7 +80,7 @@ public class Parsing : MonoBehaviour
             Data = www.text;
             JSONNode dict = JSON.Parse(Data);
             int Counter = 0;
-            foreach (var VARIABLE in dict)
+            foreach (var record in dict)
             {
                 Counter++;
             }
@@ -136,7 +136,7 @@ public class Parsing : MonoBehaviour
             MoreWindow.SetActive(false);
             Playit.SetActive(false);
             HistoryWindow.SetActive(true);
-            StartCoroutine(GetData1());
+            StartCoroutine(GetHistoryData());
         }
         else
         {
@@ -144,7 +144,7 @@ public class Parsing : MonoBehaviour
         }
     }
 
-    IEnumerator GetData1()
+    IEnumerator GetHistoryData()
     {
         GameManger.Instace.Panels[14].SetActive(true);
 
@@ -169,19 +169,19 @@ public class Parsing : MonoBehaviour
             Data = www.text;
             JSONNode dict = JSON.Parse(Data);
             int Counter = 0;
-            foreach (var VARIABLE in dict)
+            foreach (var record in dict)
             {
                 Counter++;
             }
-            Decrypt();
+            ShowHistory();
         }
 
     }
 
-    void Decrypt()
+    void ShowHistory()
     {
         JSONNode dict = JSON.Parse(Data); int Counter = 0;
-        foreach (var VARIABLE in dict)
+        foreach (var record in dict)
         {
             Counter++;
         }
@@ -195,13 +195,13 @@ public class Parsing : MonoBehaviour
 
         s = new string[Counter];
 
-        string[] q = new string[Counter];
+        string[] coins = new string[Counter];
 
         for (int i = 0; i < Counter; i++)
         {
             s[i] = dict[i][0].ToString().Replace('"', ' ').Trim();
 
-            q[i] = dict[i][1].ToString().Replace('"', ' ').Trim();
+            coins[i] = dict[i][1].ToString().Replace('"', ' ').Trim();
            
         }
 
@@ -210,19 +210,19 @@ public class Parsing : MonoBehaviour
 
         for (int i = 0; i < Counter; i++)
         {
-            GameObject peaks = Instantiate(Textnifo, new Vector3(Textnifo.transform.position.x,-35, Textnifo.transform.position.z), Quaternion.identity);
-            peaks.transform.SetParent(Parent, false);
+            GameObject row = Instantiate(Textnifo, new Vector3(Textnifo.transform.position.x,-35, Textnifo.transform.position.z), Quaternion.identity);
+            row.transform.SetParent(Parent, false);
             if (i % 2 == 0)
             {
-                Color Col = peaks.GetComponent<Image>().color;
+                Color Col = row.GetComponent<Image>().color;
                 Col.a = 0;
-                peaks.GetComponent<Image>().color = Col;
+                row.GetComponent<Image>().color = Col;
 
             }
-            peaks.transform.GetChild(0).GetComponent<Text>().text = s[i];
-            peaks.transform.GetChild(1).GetComponent<Text>().text = q[i];
-            peaks.transform.GetChild(2).GetComponent<Text>().color = new Color32(255, 237, 0, 255);
-            peaks.transform.GetChild(2).GetComponent<Text>().text = "" + (i + 1);
+            row.transform.GetChild(0).GetComponent<Text>().text = s[i];
+            row.transform.GetChild(1).GetComponent<Text>().text = coins[i];
+            row.transform.GetChild(2).GetComponent<Text>().color = new Color32(255, 237, 0, 255);
+            row.transform.GetChild(2).GetComponent<Text>().text = "" + (i + 1);
         }
         GameManger.Instace.Panels[14].SetActive(false);
     }
