@@ -16,7 +16,7 @@ public class GenerateNotifcation : MonoBehaviour
 
     public static GenerateNotifcation instance;
 
-    bool ntf_counter = false;
+    bool ntf_showing = false;
     [SerializeField] RectTransform notificationHolder;
     [SerializeField] GameObject notificationPrefab;
     private Queue Not_Queue = new Queue();
@@ -35,9 +35,9 @@ public class GenerateNotifcation : MonoBehaviour
         nfi.type = type;
         Not_Queue.Enqueue(nfi);
 
-        if(!ntf_counter)
+        if(!ntf_showing)
         {
-            ntf_counter = true;
+            ntf_showing = true;
             StartCoroutine(nfihelper());
         }
     }
@@ -58,6 +58,6 @@ public class GenerateNotifcation : MonoBehaviour
             notificationHolder.gameObject.SetActive(false);
             Destroy(ob);
         }
-        ntf_counter = false;
+        ntf_showing = false;
     }
 }
